@@ -155,7 +155,7 @@ namespace Agilent.Apa
             scale = a.Sum() / b.Sum();
             b = ArrayMath.Scale(b, scale);
 
-            for (int i = 2; i < data.Count - 1; i++)
+            for (int i = 2; i < data.Count; i++)
                 Deriv[i] = (b[0] * data[i]) + (b[1] * data[i - 1]) + (b[2] * data[i - 2]) -
                              (a[1] * Deriv[i - 1]) - (a[2] * Deriv[i - 2]);
 
@@ -185,7 +185,7 @@ namespace Agilent.Apa
             var deci_data = new List<double>();
             for (int i = 0; i < length - 1 - ((factor + 1) / 2); i += factor)
             {
-                for (int k = 0; k < factor - 1; k++)
+                for (int k = 0; k < factor; k++)
                 {
                     sum += deciData[i + k];
                 }
@@ -281,7 +281,7 @@ namespace Agilent.Apa
 
             ang_freq_cutoff = 2 * System.Math.PI * dig_freq_cutoff;
 
-            for (int i = -N / 2; i < (N / 2); i++)
+            for (int i = -N / 2; i < N - (N / 2); i++)
             {
 
                 dig_freq_limit_deriv[i + (N / 2)] = sampling_freq * ((ang_freq_cutoff * i * System.Math.Cos(ang_freq_cutoff * i)) - System.Math.Sin(ang_freq_cutoff * i)) / (System.Math.PI * System.Math.Pow(i, 2));
@@ -506,15 +506,15 @@ namespace Agilent.Apa
             switch (Window)
             {
                 case "Kaiser":
-                    kerneltemp = ArrayMath.MathOperation(KaiserWindow(M, 1.0, 3.95).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
+                    kerneltemp = ArrayMath.MathOperation(KaiserWindow(M, Gain, 3.95).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
                     break;
 
                 case "Hamming":
-                    kerneltemp = ArrayMath.MathOperation(HammWindow(M, 1.0).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
+                    kerneltemp = ArrayMath.MathOperation(HammWindow(M, Gain).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
                     break;
 
                 case "Blackman":
-                    kerneltemp = ArrayMath.MathOperation(BlackmanWindow(M, 1.0).ToList<double>(), Sinc(M,Fcut).ToList<double>(), '*');
+                    kerneltemp = ArrayMath.MathOperation(BlackmanWindow(M, Gain).ToList<double>(), Sinc(M,Fcut).ToList<double>(), '*');
                     break;
 
                 default:
@@ -529,7 +529,7 @@ namespace Agilent.Apa
 
 
         private static Int64[] factors64 = new Int64[] { 
-                                                0,
+                                                1,
                                                 1,
                                                 2,
                                                 6,
