@@ -30,6 +30,8 @@ namespace Agilent.Apa.Tests
             Assert.Equal(new List<double> { 1, 1.5, 2 }, list);
             ArrayMath.DefaultArray(ref list, 3.0, -1.0, 1.0);
             Assert.Equal(new List<double> { 3, 2, 1 }, list);
+            ArrayMath.DefaultArray(ref list, 1.0, 0.0, 2.0);
+            Assert.Equal(new List<double> { 1 }, list);
         }
 
         [Fact]

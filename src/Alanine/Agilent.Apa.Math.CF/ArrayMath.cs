@@ -352,7 +352,7 @@ namespace Agilent.Apa
             {
                 array.Add(tempValue);
                 tempValue += step;
-            } while ((Math.Sgn(step) < 0 && tempValue >= stop) || (Math.Sgn(step) >= 0 && tempValue <= stop));
+            } while ((Math.Sgn(step) < 0 && tempValue >= stop) || (step > 0 && tempValue <= stop));
         }
 
         /// <summary>
