@@ -20,7 +20,7 @@ namespace Agilent.Apa
             List<double> arrayOfPositiveIntegers = new List<double>();
             for (int i = 0; i < N; i++)
             {
-                arrayOfPositiveIntegers.Add((double)i);
+                arrayOfPositiveIntegers.Add(i);
             }
 
             return arrayOfPositiveIntegers;
@@ -64,9 +64,8 @@ namespace Agilent.Apa
         /// <returns>The maximum value found in the list specified</returns>
         public static double MaxValue(List<double> list)
         {
-            int index = 0;
             double maxValue = list[0];
-            index = 1;
+            int index = 1;
             while (index < list.Count)
             {
                 if (list[index] > maxValue)
@@ -86,11 +85,8 @@ namespace Agilent.Apa
         /// <returns>The minimum value found in the array specified</returns>
         public static double MinValue(List<double> array)
         {
-            int index = 0;
-            double minValue = 0.0;
-
-            minValue = array[0];
-            index = 1;
+            double minValue = array[0];
+            int index = 1;
 
             while (index < array.Count)
             {
@@ -125,9 +121,6 @@ namespace Agilent.Apa
             double value = 0.0;
             bool ascending = false;
             double bias, m, b;
-
-            value = 0.0;
-
 
             if ((indexArray.Count == valueArray.Count) && indexArray.Count > 0)
             {
@@ -241,12 +234,11 @@ namespace Agilent.Apa
         public static List<double> ResampleArray(List<double> originalSamplePoints, List<double> values, List<double> newSamplePoints)
         {
             List<double> resampledList = new List<double>();
-            double indexFreqNew, value;
+            double value;
 
-            foreach (double index in newSamplePoints)
+            foreach (double samplePoint in newSamplePoints)
             {
-                indexFreqNew = index;                                                          // convert index to whole frequency
-                value = InterpolateArray(indexFreqNew, originalSamplePoints, values, values.Count); // interpolate between orig data points
+                value = InterpolateArray(samplePoint, originalSamplePoints, values, values.Count); // interpolate between orig data points
                 resampledList.Add(value);                                   // save new data point to resampled list
             }
 
@@ -505,7 +497,7 @@ namespace Agilent.Apa
 
             for (int i = 0; i < list.Count; i++)
             {
-                scaledList.Add(Convert.ToDouble(list[i] * scaleValue));
+                scaledList.Add(list[i] * scaleValue);
             }
 
             return scaledList;
@@ -724,40 +716,40 @@ namespace Agilent.Apa
         public static int FindIndexLowerBound(List<double> array, double value)
         {
             int indexLowerBound = 0;
-            int lowerIndex = array.Count - 1;
-            int upperIndex = 0;
+            int indexUpperBound = array.Count - 1;
+            int midIndex = 0;
             int searchIndex = array.Count;
 
             // binary search for lower bound of list
             if (array.Count > 1)
             {
-                while (array[lowerIndex - 1] == array[lowerIndex] && indexLowerBound < lowerIndex - 1)
+                while (array[indexUpperBound - 1] == array[indexUpperBound] && indexLowerBound < indexUpperBound - 1)
                 {
-                    lowerIndex--;
+                    indexUpperBound--;
                 }
 
                 do
                 {
-                    upperIndex = (lowerIndex + indexLowerBound) / 2;
-                    if (array[upperIndex] == value)
+                    midIndex = (indexUpperBound + indexLowerBound) / 2;
+                    if (array[midIndex] == value)
                     {
-                        indexLowerBound = upperIndex;
-                        lowerIndex = upperIndex + 1;
+                        indexLowerBound = midIndex;
+                        indexUpperBound = midIndex + 1;
                     }
                     else
                     {
-                        if (array[upperIndex] <= value)
+                        if (array[midIndex] <= value)
                         {
-                            indexLowerBound = upperIndex;
+                            indexLowerBound = midIndex;
                         }
                         else
                         {
-                            lowerIndex = upperIndex;
+                            indexUpperBound = midIndex;
                         }
                     }
-                } while (indexLowerBound + 1 < lowerIndex);
+                } while (indexLowerBound + 1 < indexUpperBound);
 
-                if ((array[indexLowerBound] <= value) && (array[lowerIndex] >= value))
+                if ((array[indexLowerBound] <= value) && (array[indexUpperBound] >= value))
                 {
                     searchIndex = indexLowerBound;	// Still successful search, retun indexLowerBound    
                 }
@@ -906,12 +898,12 @@ namespace Agilent.Apa
 
 
                 strTemp = string.Format("\n\n{0,3}{1,13}", "Deg", "polyCoef[i]");
-                MfgUtils.LoggingUtils.WriteTextBasedOnVerbosity(MfgUtils.LogVerbosityEnum.DETAIL, strTemp); ;
+                MfgUtils.LoggingUtils.WriteTextBasedOnVerbosity(MfgUtils.LogVerbosityEnum.DETAIL, strTemp);
 
                 for (i = 0; i <= degree; i++)
                 {
                     strTemp = string.Format("{0,3:d}{1}{2,12:g11}", i, "  ", cArray[i]);
-                    MfgUtils.LoggingUtils.WriteTextBasedOnVerbosity(MfgUtils.LogVerbosityEnum.DETAIL, strTemp); ;
+                    MfgUtils.LoggingUtils.WriteTextBasedOnVerbosity(MfgUtils.LogVerbosityEnum.DETAIL, strTemp);
                 }
 
                 strTemp = string.Format("\n\n{0,3}{1,13}{2,13}{3,13}{4,13}", "pt", "xData[i]",
@@ -1078,7 +1070,7 @@ namespace Agilent.Apa
 
             for (long i = minExp; i <= maxExp; i++)
             {
-                double x = (double)System.Math.Pow(10, i / (double)pointsPerDecade);
+                double x = System.Math.Pow(10, i / (double)pointsPerDecade);
                 abscissaOuts.Add(x);
                 ordinateOuts.Add(InterpolateArray(x, abscissaIns, ordinateIns, abscissaIns.Count));
             }
