@@ -11,10 +11,10 @@ namespace Agilent.Apa
         /// <summary>
         /// Write Const Coef file.
         /// </summary>
-        public static void writeFiler(double[] data, string Filer)
+        public static void writeFiler(double[] data, string fileName)
         {
 
-            FileStream streamCheck = new FileStream(Filer, FileMode.Create);
+            FileStream streamCheck = new FileStream(fileName, FileMode.Create);
 
             StreamWriter writerCheck = new StreamWriter(streamCheck);
 
@@ -33,7 +33,7 @@ namespace Agilent.Apa
         public static void QuadBPCalc(double? CenterFreq_Dig, double? BW_Dig, double? SixdBTransBW_Dig, 
                                              out List<double> BPI, out List<double> BPQ, out int Group_Delay)
         {
-            int FilterLength = 201;
+            int FilterLength;
 
             // Default BPF passes low IF.
             if (CenterFreq_Dig == null)
@@ -48,20 +48,20 @@ namespace Agilent.Apa
                 FilterLength = (int)System.Math.Ceiling(4.0 / SixdBTransBW_Dig.Value);
                 BW_Dig = 0.498;
             }
-            else if ((double?)SixdBTransBW_Dig > (double?)BW_Dig)
+            else if (SixdBTransBW_Dig > BW_Dig)
                 FilterLength = (int)System.Math.Ceiling(8.0 / BW_Dig.Value);
             else
                 FilterLength = (int)System.Math.Ceiling(4.0 / SixdBTransBW_Dig.Value);
-            FilterLength = ((int)(FilterLength / 2)) * 2 + 1;     // Round up to an odd number.
+            FilterLength = (FilterLength / 2) * 2 + 1;     // Round up to an odd number.
             
-            BW_Dig = (double?)BW_Dig + SixdBTransBW_Dig;  // The bandwidth incl. trans. band.
+            BW_Dig = BW_Dig + SixdBTransBW_Dig;  // The bandwidth incl. trans. band.
             Group_Delay = (FilterLength - 1) / 2; 
 
             // Initialize Output.
             BPI = new List<double>();
             BPQ = new List<double>();
 
-            if (BW_Dig != null && (CenterFreq_Dig - ((double?)BW_Dig / 2)) - (2 * SixdBTransBW_Dig) >= 0)
+            if (BW_Dig != null && (CenterFreq_Dig - (BW_Dig / 2)) - (2 * SixdBTransBW_Dig) >= 0)
             {
                 bpIdeal = BlackmanKaiserLP(FilterLength, (double)BW_Dig / 2, 3.95);
                 BPI = TransformLPToBPCos(bpIdeal, (double)CenterFreq_Dig);
@@ -72,20 +72,20 @@ namespace Agilent.Apa
             {
 
                 bpIdeal = BlackmanKaiserLP(FilterLength, (double)BW_Dig / 2, 3.95);
-                BPI = TransformLPToBPCos(bpIdeal, (double)(((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig));
-                BPQ = TransformLPToBPSin(bpIdeal, (double)(((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig));
+                BPI = TransformLPToBPCos(bpIdeal, ((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig);
+                BPQ = TransformLPToBPSin(bpIdeal, ((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig);
             }
             else  // High-pass.
             {
                 halfWidth = (double)(2 * SixdBTransBW_Dig - CenterFreq_Dig) / 2;
-                BW_Dig = (double?)BW_Dig + halfWidth;
-                SixdBTransBW_Dig = (double?)SixdBTransBW_Dig - halfWidth;
+                BW_Dig = BW_Dig + halfWidth;
+                SixdBTransBW_Dig = SixdBTransBW_Dig - halfWidth;
                 FilterLength = (int)System.Math.Ceiling(4.0 / SixdBTransBW_Dig.Value);
-                FilterLength = ((int)(FilterLength / 2)) * 2 + 1;     // Round up to an odd number.
+                FilterLength = (FilterLength / 2) * 2 + 1;     // Round up to an odd number.
                 Group_Delay = (FilterLength - 1) / 2;
                 bpIdeal = BlackmanKaiserLP(FilterLength, (double)BW_Dig / 2, 3.95);
-                BPI = TransformLPToBPCos(bpIdeal, (double)(((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig));
-                BPQ = TransformLPToBPSin(bpIdeal, (double)(((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig));
+                BPI = TransformLPToBPCos(bpIdeal, ((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig);
+                BPQ = TransformLPToBPSin(bpIdeal, ((double)BW_Dig / 2) + 2 * (double)SixdBTransBW_Dig);
             }
         }
 
@@ -101,8 +101,8 @@ namespace Agilent.Apa
         {
             List<double> kerneltemp;
 
-            kerneltemp = ArrayMath.MathOperation( BlackmanWindow(M, 1.0).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
-            kerneltemp = ArrayMath.MathOperation(kerneltemp.ToList<double>(), KaiserWindow(M, 1.0, 3.95).ToList<double>(), '*');  
+            kerneltemp = ArrayMath.MathOperation( BlackmanWindow(M, 1.0), Sinc(M, Fcut), '*');
+            kerneltemp = ArrayMath.MathOperation(kerneltemp, KaiserWindow(M, 1.0, 3.95), '*');  
                                                                             // Beta is fixed at 3.95.
             return Norm(kerneltemp);
         }
@@ -133,33 +133,24 @@ namespace Agilent.Apa
         public static List<double> ApplyIIRNotch(List<double> data, double radius, double F_Dig)
         {
             double Fc, R;
-            List<double> Deriv = ArrayMath.Zeros(data.Count);
+            List<double> filtered = ArrayMath.Zeros(data.Count);
             List<double> a, b;
             double scale;
 
             Fc = 2.0 * System.Math.Cos(2.0 * System.Math.PI * F_Dig);
             R = System.Math.Pow(radius, 2);
 
-            var tempObj = new List<double>();
-            tempObj.Add(1);
-            tempObj.Add(-Fc * radius);
-            tempObj.Add(R);
-            a = tempObj;
-
-            var tempObj2 = new List<double>();
-            tempObj2.Add(1);
-            tempObj2.Add(-Fc);
-            tempObj2.Add(1);
-            b = tempObj2;
+            a = new List<double> { 1, -Fc * radius, R };
+            b = new List<double> { 1, -Fc, 1 };
 
             scale = a.Sum() / b.Sum();
             b = ArrayMath.Scale(b, scale);
 
             for (int i = 2; i < data.Count; i++)
-                Deriv[i] = (b[0] * data[i]) + (b[1] * data[i - 1]) + (b[2] * data[i - 2]) -
-                             (a[1] * Deriv[i - 1]) - (a[2] * Deriv[i - 2]);
+                filtered[i] = (b[0] * data[i]) + (b[1] * data[i - 1]) + (b[2] * data[i - 2]) -
+                             (a[1] * filtered[i - 1]) - (a[2] * filtered[i - 2]);
 
-            return Deriv;
+            return filtered;
         }
 
 
@@ -180,7 +171,6 @@ namespace Agilent.Apa
             }
 
             int gd = length / factor;
-            int nn = 0;
             double sum = 0;
             var deci_data = new List<double>();
             for (int i = 0; i < length - 1 - ((factor + 1) / 2); i += factor)
@@ -192,7 +182,6 @@ namespace Agilent.Apa
 
                 deci_data.Add(sum / factor);
                 sum = 0;
-                nn = nn + 1;
             }
 
             return deci_data;
@@ -260,7 +249,7 @@ namespace Agilent.Apa
 
             // The larger the Kaiser beta, the smaller the preceding frequencies going to zero.
             double beta = 30;
-            List<double> KaiserPostWindow = KaiserWindow(N, 1.0, beta).ToList<double>();
+            List<double> KaiserPostWindow = KaiserWindow(N, 1.0, beta);
 
             dig_freq_limit_deriv = ArrayMath.MathOperation(dig_freq_limit_deriv, KaiserPostWindow, '*');
 
@@ -302,7 +291,7 @@ namespace Agilent.Apa
         /// <summary>
         ///  Shift
         /// </summary>
-        private static List<double> Shift(List<double> data2, int shifter)
+        private static List<double> Shift(List<double> data, int shifter)
         {
             List<double> zeros;
 
@@ -313,16 +302,16 @@ namespace Agilent.Apa
 
                 if (shifter > 0)
                 {
-                    zeros.AddRange(data2.GetRange(0, data2.Count - count));
-                    data2 = zeros;
+                    zeros.AddRange(data.GetRange(0, data.Count - count));
+                    data = zeros;
                 }
                 else if (shifter < 0)
                 {
-                    data2 = data2.GetRange(count, data2.Count - count);
-                    data2.AddRange(zeros);
+                    data = data.GetRange(count, data.Count - count);
+                    data.AddRange(zeros);
                 }
             }
-            return data2;
+            return data;
         }
 
 
@@ -436,10 +425,9 @@ namespace Agilent.Apa
         public static List<double> HammWindow(int N, double Gain)
         {
             Double[] H = new Double[N];
-            Double Bessel = N;
 
             for (int i = 0; i < ((N / 2) + 1); i++)
-                H[i] = H[N - i - 1] = Gain * (0.54 + (0.46 * System.Math.Cos(2.0 * System.Math.PI * ((i / Bessel) - 0.5))));
+                H[i] = H[N - i - 1] = Gain * (0.54 + (0.46 * System.Math.Cos(2.0 * System.Math.PI * ((i / (double)N) - 0.5))));
 
             // Add symetry.
             if (N % 2 == 1)
@@ -457,11 +445,10 @@ namespace Agilent.Apa
         public static List<double> BlackmanWindow(int N, double Gain)
         {
             Double[] H = new Double[N];
-            Double Bessel = N;
 
             for (int i = 0; i < ((N / 2) + 1); i++)
-                H[i] = H[N - i - 1] = Gain * (0.42 + (0.50 * System.Math.Cos(2.0 * System.Math.PI * ((i / (Bessel - 1)) - 0.5))) +
-                                         (0.08 * System.Math.Cos(2.0 * 2.0 * System.Math.PI * ((i / (Bessel - 1)) - 0.5))));
+                H[i] = H[N - i - 1] = Gain * (0.42 + (0.50 * System.Math.Cos(2.0 * System.Math.PI * ((i / (N - 1.0)) - 0.5))) +
+                                         (0.08 * System.Math.Cos(2.0 * 2.0 * System.Math.PI * ((i / (N - 1.0)) - 0.5))));
 
             // Add symetry.
             if (N % 2 == 1)
@@ -506,15 +493,15 @@ namespace Agilent.Apa
             switch (Window)
             {
                 case "Kaiser":
-                    kerneltemp = ArrayMath.MathOperation(KaiserWindow(M, Gain, 3.95).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
+                    kerneltemp = ArrayMath.MathOperation(KaiserWindow(M, Gain, 3.95), Sinc(M, Fcut), '*');
                     break;
 
                 case "Hamming":
-                    kerneltemp = ArrayMath.MathOperation(HammWindow(M, Gain).ToList<double>(), Sinc(M, Fcut).ToList<double>(), '*');
+                    kerneltemp = ArrayMath.MathOperation(HammWindow(M, Gain), Sinc(M, Fcut), '*');
                     break;
 
                 case "Blackman":
-                    kerneltemp = ArrayMath.MathOperation(BlackmanWindow(M, Gain).ToList<double>(), Sinc(M,Fcut).ToList<double>(), '*');
+                    kerneltemp = ArrayMath.MathOperation(BlackmanWindow(M, Gain), Sinc(M,Fcut), '*');
                     break;
 
                 default:
@@ -528,7 +515,7 @@ namespace Agilent.Apa
 
 
 
-        private static Int64[] factors64 = new Int64[] { 
+        private static Int64[] factorials64 = new Int64[] { 
                                                 1,
                                                 1,
                                                 2,
@@ -557,7 +544,7 @@ namespace Agilent.Apa
         /// </summary>
         public static Int64 Factorial(int factor)
         {
-            return factors64[factor];
+            return factorials64[factor];
         }
 
 
